@@ -92,7 +92,7 @@ namespace SoftwareUpdateTool.Tests
                         }
                         else if (!(open is frmSUPTool))
                         {
-                            dialog(open);
+                            open.BeginInvoke(dialog, open); // outside the tick, so that its own message boxes are answered too
                         }
                     }
                 };
@@ -127,6 +127,7 @@ namespace SoftwareUpdateTool.Tests
             Registry.CurrentUser.CreateSubKey(RegistryKeyName).SetValue(name, value);
         }
 
+        // Groups under the Starting OU
         protected void AddGroups(params string[] names)
         {
             XDocument domain = XDocument.Load(DomainFile);
@@ -140,8 +141,9 @@ namespace SoftwareUpdateTool.Tests
 
         protected List<string> Groups()
         {
-            return XDocument.Load(DomainFile).Descendants("entry").Where(e => (string)e.Attribute("objectClass") == "group")
-                .Select(e => (string)e.Attribute("sAMAccountName")).ToList();
+            return XDocument.Load(DomainFile).Descendants("entry").Single(e => (string)e.Attribute("name") == "OU=SCCM Maintenance Windows")
+                .Elements("entry").Where(e => (string)e.Attribute("objectClass") == "group")
+                .Select(e => e.Attributes().Single(a => a.Name.LocalName.ToLower() == "samaccountname").Value).ToList();
         }
 
         protected List<XElement> Instances(string className)
