@@ -10,7 +10,6 @@ namespace System.DirectoryServices.AccountManagement
 {
     public enum ContextType
     {
-        Machine = 0,
         Domain = 1
     }
 
@@ -41,9 +40,9 @@ namespace System.DirectoryServices.AccountManagement
             Container = container;
         }
 
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
 
-        public string Container { get; private set; }
+        internal string Container { get; private set; }
     }
 
     public class GroupPrincipal
@@ -55,7 +54,7 @@ namespace System.DirectoryServices.AccountManagement
             SamAccountName = samAccountName;
         }
 
-        public PrincipalContext Context { get; private set; }
+        internal PrincipalContext Context { get; private set; }
 
         public string SamAccountName { get; private set; }
     }

@@ -27,7 +27,7 @@ namespace System.DirectoryServices
             this.path = path;
         }
 
-        DirectoryEntry(string path, string schemaClassName)
+        internal DirectoryEntry(string path, string schemaClassName)
         {
             this.path = path;
             this.schemaClassName = schemaClassName;
@@ -72,20 +72,21 @@ namespace System.DirectoryServices
             }
             domain.Save();
         }
+    }
 
-        public class DirectoryEntries
+    public class DirectoryEntries
+    {
+        readonly string parentPath;
+
+        internal DirectoryEntries(string parentPath)
         {
-            readonly string parentPath;
+            this.parentPath = parentPath;
+        }
 
-            internal DirectoryEntries(string parentPath)
-            {
-                this.parentPath = parentPath;
-            }
-
-            public DirectoryEntry Add(string name, string schemaClassName)
-            {
-                return new DirectoryEntry("LDAP://" + name + "," + parentPath.Substring(parentPath.IndexOf("//") + 2), schemaClassName);
-            }
+        // A new entry under this one, saved by its CommitChanges.
+        public DirectoryEntry Add(string name, string schemaClassName)
+        {
+            return new DirectoryEntry("LDAP://" + name + "," + parentPath.Substring(parentPath.IndexOf("//") + 2), schemaClassName);
         }
     }
 

@@ -24,7 +24,7 @@ namespace System.Management
             Path = path;
         }
 
-        public string Path { get; private set; }
+        internal string Path { get; private set; }
 
         internal SmsSite Open()
         {
@@ -53,7 +53,7 @@ namespace System.Management
             QueryString = queryString;
         }
 
-        public string QueryString { get; private set; }
+        internal string QueryString { get; private set; }
     }
 
     public class WqlObjectQuery : ObjectQuery
