@@ -17,12 +17,10 @@ namespace Microsoft.ConfigurationManagement.ManagementProvider
 
         static readonly Dictionary<string, string> keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "SMS_Site", "SiteCode" },
             { "SMS_Collection", "CollectionID" },
             { "SMS_CollectionSettings", "CollectionID" },
             { "SMS_UpdateGroupAssignment", "AssignmentID" },
             { "SMS_AuthorizationList", "CI_ID" },
-            { "SMS_SoftwareUpdate", "CI_ID" },
         };
 
         readonly string file;
