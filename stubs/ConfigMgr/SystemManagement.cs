@@ -28,16 +28,7 @@ namespace System.Management
 
         internal SmsSite Open()
         {
-            string[] parts = Path.TrimStart('\\').Split('\\');
-            SmsSite site;
-            try
-            {
-                site = SmsSite.Open(parts[0]);
-            }
-            catch (SmsException ex)
-            {
-                throw new ManagementException(ex.Message);
-            }
+            SmsSite site = SmsSite.Open(Path.TrimStart('\\').Split('\\')[0]);
             if (!string.Equals(site.NamespacePath, Path, StringComparison.OrdinalIgnoreCase))
             {
                 throw new ManagementException("Invalid namespace " + Path);
@@ -76,9 +67,9 @@ namespace System.Management
 
         public List<ManagementObject> Get()
         {
-            SmsSite site = scope.Open();
             try
             {
+                SmsSite site = scope.Open();
                 return site.Query(query.QueryString).Select(e => new ManagementObject(site, e)).ToList();
             }
             catch (SmsException ex)
