@@ -55,9 +55,18 @@ namespace SoftwareUpdateTool.Tests
         public void NewADGroupsCreatesTheTemplatesGroupsForFourteenDaysOnce()
         {
             frmSUPTool tool = Connected();
+            Form template = null;
 
-            NewADGroups(tool, "lab", "prd", "2200", "0200", "LAB-SCCM Exceptions");
+            Answering(() => Control<ToolStripMenuItem>(tool, "aDGroupsToolStripMenuItem").PerformClick(), dialog =>
+            {
+                template = dialog;
+                Click(dialog, "btnApplyTemplate");
+                Template(dialog, "lab", "prd", "2200", "0200", "LAB-SCCM Exceptions");
+            });
 
+            // Disposed on the window's thread, so that its message box is not finalized with it later.
+            Assert.Equal(new[] { "Unpopulated Template" }, Captions);
+            Assert.True(template.IsDisposed);
             var expected = Enumerable.Range(1, 14).SelectMany(day => new[] { $"LAB-SCCM PRD-{day:00}-2200-0200", $"LAB-SCCM PRD-{day:00}-NoReboot" })
                 .Concat(new[] { "LAB-SCCM Exceptions" });
             Assert.Equal(expected.OrderBy(g => g), Groups().OrderBy(g => g));

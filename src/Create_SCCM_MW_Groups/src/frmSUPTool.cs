@@ -1262,7 +1262,7 @@ namespace SoftwareUpdateTool
         {
             abort = false;
 
-            new frmGroupTemplate(this) { StartPosition = FormStartPosition.CenterParent }.ShowDialog(this);
+            using (frmGroupTemplate template = new frmGroupTemplate(this) { StartPosition = FormStartPosition.CenterParent }) { template.ShowDialog(this); }
 
             if (!abort && getRegValues() != null)
             {
