@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Management;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
@@ -26,11 +29,32 @@ namespace SoftwareUpdateTool.Tests
             Click(tool, "btnCheckScript");
         }
 
-        // What DEPLOY runs on its worker thread, here on the window's own.
+        // What DEPLOY runs on its worker thread, as the program queues it; the status lines and the
+        // schedule's selection must be changed only on the window's thread.
         bool Deploy(frmSUPTool tool)
         {
             bool deployed = false;
-            Answering(() => deployed = (bool)Call(tool, "configureUpdates", tool.WMIConn()));
+            bool done = false;
+            Exception error = null;
+            List<bool> offThread = new List<bool>();
+            EventHandler changed = (sender, e) => offThread.Add(tool.InvokeRequired);
+            tool.txtConnInfo.Text = "";
+            tool.txtInfo.ForeColor = Color.White;
+            tool.txtConnInfo.TextChanged += changed;
+            tool.txtInfo.ForeColorChanged += changed;
+            Control<DataGridView>(tool, "dataGridView1").SelectionChanged += changed;
+            Answering(() =>
+            {
+                ThreadPool.QueueUserWorkItem(o =>
+                {
+                    try { deployed = (bool)Call(tool, "configureUpdates", tool.WMIConn()); }
+                    catch (Exception e) { error = e.InnerException ?? e; }
+                    done = true;
+                });
+                Pump(() => done);
+            });
+            Assert.Null(error);
+            Assert.DoesNotContain(true, offThread);
             return deployed;
         }
 

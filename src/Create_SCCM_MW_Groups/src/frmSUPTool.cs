@@ -238,13 +238,19 @@ namespace SoftwareUpdateTool
 
         public void warning()
         {
-            txtInfo.ForeColor = Color.Red;
-            txtInfo.BackColor = Color.Black;
+            txtInfo.Invoke(new MethodInvoker(delegate
+            {
+                txtInfo.ForeColor = Color.Red;
+                txtInfo.BackColor = Color.Black;
+            }));
         }
         public void green()
         {
-            txtInfo.ForeColor = Color.LightGreen;
-            txtInfo.BackColor = Color.Black;
+            txtInfo.Invoke(new MethodInvoker(delegate
+            {
+                txtInfo.ForeColor = Color.LightGreen;
+                txtInfo.BackColor = Color.Black;
+            }));
         }
         private List<String> checkGrid()
         {
@@ -331,7 +337,9 @@ namespace SoftwareUpdateTool
 
         private bool configureUpdates(WqlConnectionManager conn) // Useful method for using cross thread operations, invoke, eg txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = strSUMName + "ContentUpdatedCount = " + ContentUpdatedCount.ToString();));
         {
-            if (txtUser.Text == "" || txtPassword.Text == "")
+            bool noCreds = false;
+            txtUser.Invoke(new MethodInvoker(delegate { noCreds = txtUser.Text == "" || txtPassword.Text == ""; }));
+            if (noCreds)
             {
                 MessageBox.Show("Please enter username and password in appropriate box.");
                 return false;
@@ -386,14 +394,14 @@ namespace SoftwareUpdateTool
             }
 
             List<String> selectedTargets = new List<String>();
-            selectedTargets = checkGrid(); //List of target deployments
+            dataGridView1.Invoke(new MethodInvoker(delegate { selectedTargets = checkGrid(); })); //List of target deployments
 
             if (selectedTargets.Count > 0)
             {
                 clearDGV();
             }
 
-            dataGridView1.ClearSelection();
+            dataGridView1.Invoke(new MethodInvoker(delegate { dataGridView1.ClearSelection(); }));
 
             for (int i = 0; i < selectedTargets.Count; i++)
             {
@@ -418,7 +426,8 @@ namespace SoftwareUpdateTool
             }
 
 
-            int UpdateCount = dataGridView1.RowCount;
+            int UpdateCount = 0;
+            dataGridView1.Invoke(new MethodInvoker(delegate { UpdateCount = dataGridView1.RowCount; }));
             dataGridView1.Invoke(new MethodInvoker(delegate { dataGridView1.ClearSelection(); }));
 
 
@@ -435,8 +444,9 @@ namespace SoftwareUpdateTool
                 MethodInvoker defaultRow = null;
                 MethodInvoker customRow = null;
 
-                string collectionName = dataGridView1.Rows[i].Cells[0].Value.ToString();
-                AD_Grp = dataGridView1.Rows[i].Cells[1].Value.ToString();
+                string collectionName = "";
+                dataGridView1.Invoke(new MethodInvoker(delegate { collectionName = dataGridView1.Rows[i].Cells[0].Value.ToString(); }));
+                dataGridView1.Invoke(new MethodInvoker(delegate { AD_Grp = dataGridView1.Rows[i].Cells[1].Value.ToString(); }));
                 string[] ADGrparr = AD_Grp.Split(new Char[] { '-' });
                 int daysToAdd = 0;
                 if (ADGrparr[3] != "NoReboot")
@@ -466,7 +476,7 @@ namespace SoftwareUpdateTool
                 //Get SUGs in selected Collection
                 int[] AssignedSUGsinColl = getSoftwareUpdateGroupsFromCollection(conn, TargetCollectionID);
 
-                SUG = dataGridView1.Rows[i].Cells[2].Value.ToString(); //2016-10-14_Server_Server WK1_Servers
+                dataGridView1.Invoke(new MethodInvoker(delegate { SUG = dataGridView1.Rows[i].Cells[2].Value.ToString(); })); //2016-10-14_Server_Server WK1_Servers
                 strAssignmentName = getAssignmentName(SUG, AD_Grp); //Standardisation
 
                 string StartTime = getTime(strAssignmentName, true, false);
@@ -642,7 +652,7 @@ namespace SoftwareUpdateTool
             catch (Exception ex)
             {
                 warning();
-                txtInfo.Text = ex.Message;
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = ex.Message; }));
                 Log(ex.Message);
                 return null;
             }
@@ -676,7 +686,7 @@ namespace SoftwareUpdateTool
             catch (SmsException ex)
             {
                 warning();
-                txtInfo.Text = "Failed to list the packages and programs. Error: " + ex.Message;
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Failed to list the packages and programs. Error: " + ex.Message; }));
                 Log("Failed to list the packages and programs. Error: " + ex.Message);
 
                 throw;
@@ -781,7 +791,7 @@ namespace SoftwareUpdateTool
             catch
             {
                 warning();
-                txtInfo.Text = "Unable to obtain correct time entry. Have you selected a poorly-formatted deployment group?";
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Unable to obtain correct time entry. Have you selected a poorly-formatted deployment group?"; }));
                 return null;
             }
 
@@ -914,7 +924,7 @@ namespace SoftwareUpdateTool
             catch (SmsException ex)
             {
                 warning();
-                txtInfo.Text = "Failed to list the packages and programs. Error: " + ex.Message;
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Failed to list the packages and programs. Error: " + ex.Message; }));
                 Log("Failed to list the packages and programs. Error: " + ex.Message);
                 throw;
             }
@@ -1002,22 +1012,28 @@ namespace SoftwareUpdateTool
                     connection.Connect(serverName, userName, userPassword);
                 }
 
-                txtConnInfo.ForeColor = Color.LightGreen;
-                txtConnInfo.Text = "Connected successfully to " + serverName;
+                txtConnInfo.Invoke(new MethodInvoker(delegate
+                {
+                    txtConnInfo.ForeColor = Color.LightGreen;
+                    txtConnInfo.Text = "Connected successfully to " + serverName;
+                }));
 
                 return connection;
             }
 
             catch (SmsException ex)
             {
-                txtConnInfo.ForeColor = Color.Red;
-                txtConnInfo.Text = "Failed to Connect. Error: " + ex.Message;
+                txtConnInfo.Invoke(new MethodInvoker(delegate
+                {
+                    txtConnInfo.ForeColor = Color.Red;
+                    txtConnInfo.Text = "Failed to Connect. Error: " + ex.Message;
+                }));
                 return null;
             }
             catch (System.UnauthorizedAccessException unauthorizedEx)
             {
                 warning();
-                txtConnInfo.Text = "Failed to authenticate. Error:" + unauthorizedEx.Message;
+                txtConnInfo.Invoke(new MethodInvoker(delegate { txtConnInfo.Text = "Failed to authenticate. Error:" + unauthorizedEx.Message; }));
                 return null;
             }
         }
@@ -2029,7 +2045,7 @@ namespace SoftwareUpdateTool
             catch (SmsException smsEx)
             {
                 warning();
-                txtInfo.Text = "Failed. Error: " + smsEx.InnerException.Message;
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Failed. Error: " + smsEx.InnerException.Message; }));
                 return "ERROR";
             }
         }
