@@ -158,6 +158,7 @@ namespace SoftwareUpdateTool.Tests
             Assert.Equal(day.AddHours(1), ManagementDateTimeConverter.ToDateTime((string)deployment.Element("StartTime")));
             Assert.Equal(day.AddHours(23), ManagementDateTimeConverter.ToDateTime((string)deployment.Element("EnforcementDeadline")));
             Assert.Equal("0", (string)deployment.Element("SuppressReboot"));
+            Assert.Equal(new[] { "false", "false", "false" }, new[] { "OverrideServiceWindows", "RebootOutsideOfServiceWindows", "WoLEnabled" }.Select(p => (string)deployment.Element(p)));
             Assert.Equal(2, Instances("SMS_UpdateGroupAssignment").Count);
             Assert.Empty(Instances("SMS_CollectionSettings"));
         }
@@ -167,11 +168,15 @@ namespace SoftwareUpdateTool.Tests
         {
             AddGroups("LAB-SCCM PRD-01-2200-0200");
             frmSUPTool tool = Connected(maintenanceWindows: true);
+            Control<ToolStripMenuItem>(tool, "allowInstallRebbotOutsideMaintenanceWindowToolStripMenuItem").Checked = true;
             NewCollections(tool);
             GetSchedule(tool);
 
             Assert.True(Deploy(tool));
 
+            Assert.Contains("Option Check", Captions);
+            XElement deployment = Instances("SMS_UpdateGroupAssignment").Single();
+            Assert.Equal(new[] { "true", "true", "true" }, new[] { "OverrideServiceWindows", "RebootOutsideOfServiceWindows", "WoLEnabled" }.Select(p => (string)deployment.Element(p)));
             XElement settings = Instances("SMS_CollectionSettings").Single();
             XElement collection = Collection("Software Updates - WK3 - Sunday - 2200-0200");
             Assert.Equal((string)collection.Element("CollectionID"), (string)settings.Element("CollectionID"));
