@@ -1,5 +1,6 @@
 // Stand-in for System.DirectoryServices: the members the Software Update Tool calls, over the
-// file-backed domains of Domain. Credentials are taken as given.
+// file-backed domains of Domain. Credentials are taken as given, but a simple (unsigned) bind is
+// refused, as by a domain controller that requires LDAP signing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,15 +9,20 @@ using System.Xml.Linq;
 
 namespace System.DirectoryServices
 {
+    [Flags]
     public enum AuthenticationTypes
     {
-        None = 0
+        None = 0,
+        Secure = 1,
+        Signing = 2,
+        Sealing = 4
     }
 
     public class DirectoryEntry
     {
         readonly string path;
         readonly string schemaClassName;
+        readonly bool simpleBind;
 
         public DirectoryEntry()
         {
@@ -25,6 +31,7 @@ namespace System.DirectoryServices
         public DirectoryEntry(string path, string username, string password, AuthenticationTypes authenticationType)
         {
             this.path = path;
+            simpleBind = (authenticationType & AuthenticationTypes.Secure) == 0;
         }
 
         internal DirectoryEntry(string path, string schemaClassName)
@@ -37,7 +44,14 @@ namespace System.DirectoryServices
 
         public DirectoryEntries Children
         {
-            get { return new DirectoryEntries(path); }
+            get
+            {
+                if (simpleBind)
+                {
+                    throw new COMException("A more secure authentication method is required for this server.");
+                }
+                return new DirectoryEntries(path);
+            }
         }
 
         public static bool Exists(string path)

@@ -1477,7 +1477,7 @@ namespace SoftwareUpdateTool
                     string domainAndUsername = (txtDomain.Text.Split(new Char[] { '.' }))[0];
                     string un = txtUser.Text;
                     string pw = txtPassword.Text;
-                    DirectoryEntry entry = new DirectoryEntry("LDAP://" + ouPath, domainAndUsername + "\\" + un, pw, AuthenticationTypes.None);
+                    DirectoryEntry entry = new DirectoryEntry("LDAP://" + ouPath, domainAndUsername + "\\" + un, pw, AuthenticationTypes.Secure | AuthenticationTypes.Signing | AuthenticationTypes.Sealing);
 
                     DirectoryEntry obDirEntry = entry.Children.Add("CN=" + name, "group");
                     obDirEntry.Properties["sAmAccountName"].Value = name;
