@@ -1254,6 +1254,7 @@ namespace SoftwareUpdateTool
                     lstADGroups.Items.Add(str);
                 }
                 while (file.Peek() != -1);
+                file.Close();
             }
         }
 
