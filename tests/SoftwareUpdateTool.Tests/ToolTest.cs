@@ -83,12 +83,12 @@ namespace SoftwareUpdateTool.Tests
             {
                 timer.Tick += (sender, e) =>
                 {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(answered.Add).ToList())
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible).Where(answered.Add).ToList())
                     {
                         if (open.GetType().Name == "MessageBoxForm")
                         {
                             Captions.Add(open.Text);
-                            open.DialogResult = DialogResult.OK;
+                            open.BeginInvoke((MethodInvoker)(() => open.DialogResult = DialogResult.OK)); // on the box's own thread, the worker's too
                         }
                         else if (!(open is frmSUPTool))
                         {
