@@ -176,7 +176,7 @@ namespace SoftwareUpdateTool.Tests
 
             Assert.Contains("Option Check", Captions);
             XElement deployment = Instances("SMS_UpdateGroupAssignment").Single();
-            Assert.Equal(new[] { "true", "true", "true" }, new[] { "OverrideServiceWindows", "RebootOutsideOfServiceWindows", "WoLEnabled" }.Select(p => (string)deployment.Element(p)));
+            Assert.Equal(new[] { "true", "true", "true", "false" }, new[] { "OverrideServiceWindows", "RebootOutsideOfServiceWindows", "WoLEnabled", "SendDetailedNonComplianceStatus" }.Select(p => (string)deployment.Element(p)));
             XElement settings = Instances("SMS_CollectionSettings").Single();
             XElement collection = Collection("Software Updates - WK3 - Sunday - 2200-0200");
             Assert.Equal((string)collection.Element("CollectionID"), (string)settings.Element("CollectionID"));

@@ -384,7 +384,6 @@ namespace SoftwareUpdateTool
             //Exception
             if (allowInstallRebbotOutsideMaintenanceWindowToolStripMenuItem.Checked)
             {
-                newORServiceWindows = true;
                 newRebootServiceWindows = true;
                 newWoL = true;
                 DialogResult r = MessageBox.Show("You have 'install and reboot outside maintenance windows' option selected. Is this what you want? If you select no, please go to the option menu and unselect as required.", "Option Check", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -521,12 +520,11 @@ namespace SoftwareUpdateTool
 
                     if (AD_Grp.Contains("NoReboot"))
                     {
-                        newORServiceWindows = false;
                         newRebootServiceWindows = false;
                         newWoL = false;
                         newSuppressReboot = 3;
                     }
-                    deployed = ConfigureAndDeploySUMUpdates(conn, true, updates, SUGid, 2, SUG, strAssignmentName, newAssignmentAction, newDPLocality, newLocaleID, newLogComplianceToWinEvent, newNotifyUser, newRaiseMomAlertsOnFailure, newORServiceWindows, EnforcementDeadline, StartTime, newSuppressReboot, TargetCollectionID, true, newORServiceWindows, newWoL, newRebootServiceWindows, assignmentType);
+                    deployed = ConfigureAndDeploySUMUpdates(conn, true, updates, SUGid, 2, SUG, strAssignmentName, newAssignmentAction, newDPLocality, newLocaleID, newLogComplianceToWinEvent, newNotifyUser, newRaiseMomAlertsOnFailure, newORServiceWindows, EnforcementDeadline, StartTime, newSuppressReboot, TargetCollectionID, true, newRebootServiceWindows, newWoL, newRebootServiceWindows, assignmentType);
 
                     if (deployed)
                     {
