@@ -62,7 +62,7 @@ namespace SoftwareUpdateTool
         private void btnApplyTemplate_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
-            if ((((this.txtEnv1.Text == "") || (this.txtSC1.Text == "")) || ((this.txtStTime1.Text == "") || (this.txtEndTime1.Text == ""))) || (this.txtException.Text == ""))
+            if (this.txtEnv1.Text == "" || this.txtSC1.Text == "" || this.txtStTime1.Text == "" || this.txtEndTime1.Text == "" || this.txtException.Text == "")
             {
                 MessageBox.Show("Please ensure all boxes have been populated.", "Unpopulated Template", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -125,7 +125,7 @@ namespace SoftwareUpdateTool
 
         private void enableLine2()
         {
-            if ((((this.txtEnv1.Text != "") && (this.txtSC1.Text != "")) && (this.txtStTime1.Text != "")) && (this.txtEndTime1.Text != ""))
+            if (this.txtEnv1.Text != "" && this.txtSC1.Text != "" && this.txtStTime1.Text != "" && this.txtEndTime1.Text != "")
             {
                 this.Line2Enabled();
             }
@@ -133,7 +133,7 @@ namespace SoftwareUpdateTool
 
         private void enableLine3()
         {
-            if ((this.txtStTime2.Text != "") && (this.txtEndTime2.Text != ""))
+            if (this.txtStTime2.Text != "" && this.txtEndTime2.Text != "")
             {
                 this.Line3Enabled();
             }
@@ -157,14 +157,13 @@ namespace SoftwareUpdateTool
         {
             RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Lorbelor\SoftwareUpdateTool");
             string result = "";
-            string valueName = name;
-            if (valueName != null)
+            if (name != null)
             {
-                if (!(valueName == "SITE"))
+                if (name != "SITE")
                 {
-                    if (!(valueName == "ENVIRONMENT"))
+                    if (name != "ENVIRONMENT")
                     {
-                        if (valueName == "ET1")
+                        if (name == "ET1")
                         {
                             if (key.GetValue("ET1", null) == null)
                             {
@@ -172,7 +171,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("ET1").ToString();
                         }
-                        if (valueName == "ET2")
+                        if (name == "ET2")
                         {
                             if (key.GetValue("ET2", null) == null)
                             {
@@ -180,7 +179,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("ET2").ToString();
                         }
-                        if (valueName == "ET3")
+                        if (name == "ET3")
                         {
                             if (key.GetValue("ET3", null) == null)
                             {
@@ -188,7 +187,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("ET3").ToString();
                         }
-                        if (valueName == "ST1")
+                        if (name == "ST1")
                         {
                             if (key.GetValue("ST1", null) == null)
                             {
@@ -196,7 +195,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("ST1").ToString();
                         }
-                        if (valueName == "ST2")
+                        if (name == "ST2")
                         {
                             if (key.GetValue("ST2", null) == null)
                             {
@@ -204,7 +203,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("ST2").ToString();
                         }
-                        if (valueName == "ST3")
+                        if (name == "ST3")
                         {
                             if (key.GetValue("ST3", null) == null)
                             {
@@ -212,7 +211,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("ST3").ToString();
                         }
-                        if (valueName == "EXCEPTION")
+                        if (name == "EXCEPTION")
                         {
                             if (key.GetValue("EXCEPTION", null) == null)
                             {
@@ -220,7 +219,7 @@ namespace SoftwareUpdateTool
                             }
                             return key.GetValue("EXCEPTION").ToString();
                         }
-                        if (valueName == "NOREBOOT")
+                        if (name == "NOREBOOT")
                         {
                             if (key.GetValue("NOREBOOT", null) != null)
                             {
@@ -711,7 +710,7 @@ namespace SoftwareUpdateTool
             string pattern = @"^(PRD|NPD)$";
             if (new Regex(pattern, RegexOptions.IgnoreCase).Match(this.txtEnv1.Text).Success)
             {
-                this.lblExample.Text = (((this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-") + this.txtStTime1.Text + "-") + this.txtEndTime1.Text).ToUpper();
+                this.lblExample.Text = (this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-" + this.txtStTime1.Text + "-" + this.txtEndTime1.Text).ToUpper();
                 this.lblNoReboot.Text = this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-xx" + "-NoReboot";
                 this.enableLine2();
             }
@@ -728,7 +727,7 @@ namespace SoftwareUpdateTool
 
         private void txtEndTime1_TextChanged(object sender, EventArgs e)
         {
-            this.lblExample.Text = (((this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-") + this.txtStTime1.Text + "-") + this.txtEndTime1.Text).ToUpper();
+            this.lblExample.Text = (this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-" + this.txtStTime1.Text + "-" + this.txtEndTime1.Text).ToUpper();
             this.enableLine2();
         }
 
@@ -739,14 +738,14 @@ namespace SoftwareUpdateTool
 
         private void txtSC1_TextChanged(object sender, EventArgs e)
         {
-            this.lblExample.Text = (((this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-") + this.txtStTime1.Text + "-") + this.txtEndTime1.Text).ToUpper();
+            this.lblExample.Text = (this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-" + this.txtStTime1.Text + "-" + this.txtEndTime1.Text).ToUpper();
             this.enableLine2();
             this.enableLine3();
         }
 
         private void txtStTime1_TextChanged(object sender, EventArgs e)
         {
-            this.lblExample.Text = (((this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-") + this.txtStTime1.Text + "-") + this.txtEndTime1.Text).ToUpper();
+            this.lblExample.Text = (this.txtSC1.Text + "-SCCM " + this.txtEnv1.Text + "-01-" + this.txtStTime1.Text + "-" + this.txtEndTime1.Text).ToUpper();
             this.enableLine2();
         }
 
