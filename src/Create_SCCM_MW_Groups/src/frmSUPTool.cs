@@ -434,8 +434,8 @@ namespace SoftwareUpdateTool
             btnRunScript.Invoke(new MethodInvoker(delegate { btnRunScript.Text = "Deploying Updates..."; }));
             progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Maximum = UpdateCount; }));
 
-            string ST = "";
-            string WeekDay = "";
+            string endHour = "";
+            string startHour = "";
             
             for (int i = 0; i < UpdateCount; i++)
             {
@@ -448,20 +448,20 @@ namespace SoftwareUpdateTool
                 dataGridView1.Invoke(new MethodInvoker(delegate { collectionName = dataGridView1.Rows[i].Cells[0].Value.ToString(); }));
                 dataGridView1.Invoke(new MethodInvoker(delegate { AD_Grp = dataGridView1.Rows[i].Cells[1].Value.ToString(); }));
                 string[] ADGrparr = AD_Grp.Split(new Char[] { '-' });
-                int daysToAdd = 0;
+                int hourDuration = 0;
                 if (ADGrparr[3] != "NoReboot")
                 {
-                    ST = ADGrparr[4].Remove(2);
-                    WeekDay = ADGrparr[3].Remove(2);
+                    endHour = ADGrparr[4].Remove(2);
+                    startHour = ADGrparr[3].Remove(2);
                     
-                    int TimeIngroupName = Convert.ToInt32(ST);
-                    int DayIngroupName = Convert.ToInt32(WeekDay);
+                    int endHourInGroupName = Convert.ToInt32(endHour);
+                    int startHourInGroupName = Convert.ToInt32(startHour);
 
-                    if (TimeIngroupName < DayIngroupName)
+                    if (endHourInGroupName < startHourInGroupName)
                     {
-                        TimeIngroupName += 24;
+                        endHourInGroupName += 24;
                     }
-                    daysToAdd = TimeIngroupName - DayIngroupName;
+                    hourDuration = endHourInGroupName - startHourInGroupName;
           
                 }
                
@@ -507,7 +507,7 @@ namespace SoftwareUpdateTool
                 if (addMaintenanceWindowsToolStripMenuItem.Checked & !(newPkg.Contains("No Reboot")))
                 {
                     string SCheduleTime = getTime(strAssignmentName, true, true);
-                    string schedule = CreateDailyRecurringScheduleToken(conn, daysToAdd, 2, SCheduleTime, true);
+                    string schedule = CreateDailyRecurringScheduleToken(conn, hourDuration, 2, SCheduleTime, true);
                     green();
                     txtInfo.Invoke(defaultRow = new MethodInvoker(delegate { txtInfo.Text = "Assigning maintenance window to " + newPkg + "\n"; }));
 
@@ -1288,7 +1288,7 @@ namespace SoftwareUpdateTool
                 bool createSecondGroup = false;
                 bool createThirdGroup = false;
                 bool createExceptionGroup = false;
-                string preST = "";
+                string previousDayInstance = "";
 
                 if (dict.TryGetValue("ST2", out throwaway)) { createSecondGroup = true; }
                 if (dict.TryGetValue("ST3", out throwaway)) { createThirdGroup = true; }
@@ -1368,11 +1368,11 @@ namespace SoftwareUpdateTool
 
                     }
 
-                    if (preST != dayInstance)
+                    if (previousDayInstance != dayInstance)
                     {
                         LDAPgrp = dict["SITE"] + "-SCCM " + dict["ENVIRONMENT"] + "-" + dayInstance + "-" + "NoReboot"; ;
                     }
-                    preST = dayInstance;
+                    previousDayInstance = dayInstance;
 
                     try
                     {
