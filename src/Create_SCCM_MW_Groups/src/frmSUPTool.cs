@@ -365,7 +365,7 @@ namespace SoftwareUpdateTool
 
 
 
-            int newAssignmentAction = 1; //Neither required, this would be 1 for deploymant to a SUG
+            int newDesiredConfigType = 1; //Neither required, this would be 1 for deploymant to a SUG
             int newDPLocality = 64;
             int newLocaleID = 1033;
             bool newLogComplianceToWinEvent = false;
@@ -480,7 +480,7 @@ namespace SoftwareUpdateTool
                 strAssignmentName = getAssignmentName(SUG, AD_Grp); //Standardisation
 
                 string StartTime = getTime(strAssignmentName, true, false);
-                string EnforcementDeadline = getTime(strAssignmentName, false, false);
+                string AvailableTime = getTime(strAssignmentName, false, false);
                 string newPkg = collectionName;
                 int[] updates = getUpdatesFromUpdateGroup(conn, getCI(conn, SUG));
 
@@ -524,7 +524,7 @@ namespace SoftwareUpdateTool
                         newWoL = false;
                         newSuppressReboot = 3;
                     }
-                    deployed = ConfigureAndDeploySUMUpdates(conn, true, updates, SUGid, 2, SUG, strAssignmentName, newAssignmentAction, newDPLocality, newLocaleID, newLogComplianceToWinEvent, newNotifyUser, newRaiseMomAlertsOnFailure, newORServiceWindows, EnforcementDeadline, StartTime, newSuppressReboot, TargetCollectionID, true, newRebootServiceWindows, newWoL, newRebootServiceWindows, assignmentType);
+                    deployed = ConfigureAndDeploySUMUpdates(conn, true, updates, SUGid, 2, SUG, strAssignmentName, newDesiredConfigType, newDPLocality, newLocaleID, newLogComplianceToWinEvent, newNotifyUser, newRaiseMomAlertsOnFailure, newORServiceWindows, AvailableTime, StartTime, newSuppressReboot, TargetCollectionID, true, newRebootServiceWindows, newWoL, newRebootServiceWindows, assignmentType);
 
                     if (deployed)
                     {
@@ -1858,10 +1858,10 @@ namespace SoftwareUpdateTool
                 string AssignmentName = getAssignmentName(SUG, computer);
 
                 string StartTime = getTime(AssignmentName, true, false);
-                string EnforcementDeadline = getTime(AssignmentName, false, false);
-                string ed = convertDate(EnforcementDeadline);
+                string AvailableTime = getTime(AssignmentName, false, false);
+                string at = convertDate(AvailableTime);
                 string st = convertDate(StartTime);
-                dataGridView1.Rows[i].Cells[3].Value = ed;
+                dataGridView1.Rows[i].Cells[3].Value = at;
                 dataGridView1.Rows[i].Cells[4].Value = st;
 
                 int temp = i + 1;
