@@ -441,8 +441,6 @@ namespace SoftwareUpdateTool
             {
 
 
-                MethodInvoker defaultRow = null;
-                MethodInvoker customRow = null;
 
                 string collectionName = "";
                 dataGridView1.Invoke(new MethodInvoker(delegate { collectionName = dataGridView1.Rows[i].Cells[0].Value.ToString(); }));
@@ -481,7 +479,6 @@ namespace SoftwareUpdateTool
 
                 string StartTime = getTime(strAssignmentName, true, false);
                 string AvailableTime = getTime(strAssignmentName, false, false);
-                string newPkg = collectionName;
                 int[] updates = getUpdatesFromUpdateGroup(conn, getCI(conn, SUG));
 
                 int SUGid = getCI(conn, SUG);
@@ -494,9 +491,9 @@ namespace SoftwareUpdateTool
                         if (SUGid == val)
                         {
                             warning();
-                            txtInfo.Invoke(defaultRow = new MethodInvoker(delegate { txtInfo.Text = newPkg + " already has " + strAssignmentName + " assigned."; }));
-                            Log(newPkg + " already has " + strAssignmentName + " assigned.");
-                            dataGridView1.Invoke(customRow = new MethodInvoker(delegate { dataGridView1.Rows[i].DefaultCellStyle.BackColor = Color.GreenYellow; }));
+                            txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = collectionName + " already has " + strAssignmentName + " assigned."; }));
+                            Log(collectionName + " already has " + strAssignmentName + " assigned.");
+                            dataGridView1.Invoke(new MethodInvoker(delegate { dataGridView1.Rows[i].DefaultCellStyle.BackColor = Color.GreenYellow; }));
                             allowConfig = false; //Moved here to prevent duplicate messages about update group already assigned to target -18/06/2017
                         }
                     }
@@ -504,14 +501,14 @@ namespace SoftwareUpdateTool
                         
                 progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = (i + 1); }));
 
-                if (addMaintenanceWindowsToolStripMenuItem.Checked & !(newPkg.Contains("No Reboot")))
+                if (addMaintenanceWindowsToolStripMenuItem.Checked & !(collectionName.Contains("No Reboot")))
                 {
                     string SCheduleTime = getTime(strAssignmentName, true, true);
                     string schedule = CreateDailyRecurringScheduleToken(conn, hourDuration, 2, SCheduleTime, true);
                     green();
-                    txtInfo.Invoke(defaultRow = new MethodInvoker(delegate { txtInfo.Text = "Assigning maintenance window to " + newPkg + "\n"; }));
+                    txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Assigning maintenance window to " + collectionName + "\n"; }));
 
-                    CreateMaintenanceWindow(conn, TargetCollectionID, newPkg, newPkg, schedule, true, 1);
+                    CreateMaintenanceWindow(conn, TargetCollectionID, collectionName, collectionName, schedule, true, 1);
                 }
 
                 if (allowConfig)
@@ -528,11 +525,11 @@ namespace SoftwareUpdateTool
 
                     if (deployed)
                     {
-                        dataGridView1.Invoke(customRow = new MethodInvoker(delegate { dataGridView1.Rows[i].DefaultCellStyle.BackColor = Color.LightGreen; }));
+                        dataGridView1.Invoke(new MethodInvoker(delegate { dataGridView1.Rows[i].DefaultCellStyle.BackColor = Color.LightGreen; }));
                     }
                     else
                     {
-                        dataGridView1.Invoke(customRow = new MethodInvoker(delegate { dataGridView1.Rows[i].DefaultCellStyle.BackColor = Color.Red; }));
+                        dataGridView1.Invoke(new MethodInvoker(delegate { dataGridView1.Rows[i].DefaultCellStyle.BackColor = Color.Red; }));
                     }
                 }
             }
@@ -567,7 +564,6 @@ namespace SoftwareUpdateTool
 
        
 
-            MethodInvoker defaultRow = null;
             try
             {
                 IResultObject newSUMUpdatesAssignment = connection.CreateInstance("SMS_UpdateGroupAssignment");
@@ -607,7 +603,7 @@ namespace SoftwareUpdateTool
                 newSUMUpdatesAssignment.Put();
 
                 green();
-                txtInfo.Invoke(defaultRow = new MethodInvoker(delegate { txtInfo.Text = "Created deployment: " + newAssignmentName; }));
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Created deployment: " + newAssignmentName; }));
                 Log("Created deployment: " + newAssignmentName);
 
 
@@ -809,7 +805,6 @@ namespace SoftwareUpdateTool
                                            bool CreateQueries)
         {
 
-            MethodInvoker defaultRow = null;
             try
             {
                 IResultObject newCollectionSettings = connection.CreateInstance("SMS_Collection");
@@ -846,7 +841,7 @@ namespace SoftwareUpdateTool
                 newCollectionSettings.ExecuteMethod("RequestRefresh", null);
 
                 green();
-                txtInfo.Invoke(defaultRow = new MethodInvoker(delegate { txtInfo.Text = "Created collection: " + newCollectionName; }));
+                txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Created collection: " + newCollectionName; }));
                 Log("Created collection: " + newCollectionName);
 
                 return true; //Return true if successful.
