@@ -193,12 +193,12 @@ namespace SoftwareUpdateTool
                 string OU; //OU
                 if (txtOU.Text != "")
                 {
-                    OU = txtOU.Text + "," + GetLocalhostFqdn();
+                    OU = txtOU.Text + "," + GetDomainDistinguishedName();
 
                 }
                 else
                 {
-                    OU = GetLocalhostFqdn();
+                    OU = GetDomainDistinguishedName();
                 }
                 PrincipalContext ctx = new PrincipalContext(ContextType.Domain, domain, OU);
                 GroupPrincipal group = new GroupPrincipal(ctx, "*");
@@ -503,8 +503,8 @@ namespace SoftwareUpdateTool
 
                 if (addMaintenanceWindowsToolStripMenuItem.Checked & !(collectionName.Contains("No Reboot")))
                 {
-                    string SCheduleTime = getTime(strAssignmentName, true, true);
-                    string schedule = CreateDailyRecurringScheduleToken(conn, hourDuration, 2, SCheduleTime, true);
+                    string scheduleTime = getTime(strAssignmentName, true, true);
+                    string schedule = CreateNonRecurringScheduleToken(conn, hourDuration, 2, scheduleTime, true);
                     green();
                     txtInfo.Invoke(new MethodInvoker(delegate { txtInfo.Text = "Assigning maintenance window to " + collectionName + "\n"; }));
 
@@ -930,7 +930,7 @@ namespace SoftwareUpdateTool
             {
                 string machine = connection.NamedValueDictionary["Connection"].ToString();
                 ManagementScope scope = new ManagementScope(machine);
-                ObjectQuery oQuery = new WqlObjectQuery(String.Format("select * from SMS_AuthorizationList", new object[0]));
+                ObjectQuery oQuery = new WqlObjectQuery("select * from SMS_AuthorizationList");
                 ManagementObjectSearcher oSearcher = new ManagementObjectSearcher(scope, oQuery);
 
                 List<string> suglst = new List<string>();
@@ -941,11 +941,11 @@ namespace SoftwareUpdateTool
 
                 foreach (ManagementObject SUG in oSearcher.Get())
                 {
-                    string var = SUG.GetPropertyValue("LocalizedDisplayName").ToString();
-                    Match MatchSUG = RegExSUG.Match(var);
+                    string sugName = SUG.GetPropertyValue("LocalizedDisplayName").ToString();
+                    Match MatchSUG = RegExSUG.Match(sugName);
                     if (MatchSUG.Success)
                     {
-                        lstSUGs.Items.Add(var);
+                        lstSUGs.Items.Add(sugName);
                     }
                 }
             }
@@ -957,11 +957,10 @@ namespace SoftwareUpdateTool
         //
         private int getCI(WqlConnectionManager connection, string SUG)
         {
-            string computer = SUG;
                 string machine = connection.NamedValueDictionary["Connection"].ToString();
                 ManagementScope scope = new ManagementScope(machine);
 
-                ObjectQuery oQuery = new WqlObjectQuery(String.Format("select CI_ID from SMS_AuthorizationList Where LocalizedDisplayName = '{0}'", EscapeWql(computer)));
+                ObjectQuery oQuery = new WqlObjectQuery(String.Format("select CI_ID from SMS_AuthorizationList Where LocalizedDisplayName = '{0}'", EscapeWql(SUG)));
                 ManagementObjectSearcher oSearcher = new ManagementObjectSearcher(scope, oQuery);
 
                 string ciid = "";
@@ -1080,9 +1079,9 @@ namespace SoftwareUpdateTool
 
             DateTime dtStart = new DateTime(thisYear, thisMonth, 12);
 
-            DateTime dtFirstMonday = dtStart.AddDays(2 - (int)dtStart.DayOfWeek + 5);
+            DateTime dtPatchSunday = dtStart.AddDays(2 - (int)dtStart.DayOfWeek + 5);
 
-            return dtFirstMonday.ToString("yyyyMMd");
+            return dtPatchSunday.ToString("yyyyMMd");
         }
         private string patchDay(string ADGrp)
         {
@@ -1187,7 +1186,7 @@ namespace SoftwareUpdateTool
             IPGlobalProperties ipProperties = IPGlobalProperties.GetIPGlobalProperties();
             return ipProperties.DomainName.ToString();
         }
-        private string GetLocalhostFqdn()
+        private string GetDomainDistinguishedName()
         {
             IPGlobalProperties ipProperties = IPGlobalProperties.GetIPGlobalProperties();
             string DN = ipProperties.DomainName.ToString();
@@ -1301,7 +1300,7 @@ namespace SoftwareUpdateTool
 
                     try
                     {
-                        if (CreateGroup(txtOU.Text + "," + GetLocalhostFqdn(), LDAPgrp))
+                        if (CreateGroup(txtOU.Text + "," + GetDomainDistinguishedName(), LDAPgrp))
                         {
                             green();
                             txtInfo.Text = LDAPgrp + " Created.\r\n";
@@ -1323,7 +1322,7 @@ namespace SoftwareUpdateTool
 
                         try
                         {
-                            if (CreateGroup(txtOU.Text + "," + GetLocalhostFqdn(), LDAPgrp))
+                            if (CreateGroup(txtOU.Text + "," + GetDomainDistinguishedName(), LDAPgrp))
                             {
                                 green();
                                 txtInfo.Text = LDAPgrp + " Created.\r\n";
@@ -1346,7 +1345,7 @@ namespace SoftwareUpdateTool
 
                         try
                         {
-                            if (CreateGroup(txtOU.Text + "," + GetLocalhostFqdn(), LDAPgrp))
+                            if (CreateGroup(txtOU.Text + "," + GetDomainDistinguishedName(), LDAPgrp))
                             {
                                 green();
                                 txtInfo.Text = LDAPgrp + " Created.\r\n";
@@ -1371,7 +1370,7 @@ namespace SoftwareUpdateTool
 
                     try
                     {
-                        if (CreateGroup(txtOU.Text + "," + GetLocalhostFqdn(), LDAPgrp))
+                        if (CreateGroup(txtOU.Text + "," + GetDomainDistinguishedName(), LDAPgrp))
                         {
                             green();
                             txtInfo.Text = LDAPgrp + " Created.\r\n";
@@ -1392,7 +1391,7 @@ namespace SoftwareUpdateTool
 
                         try
                         {
-                            if (CreateGroup(txtOU.Text + "," + GetLocalhostFqdn(), LDAPgrp))
+                            if (CreateGroup(txtOU.Text + "," + GetDomainDistinguishedName(), LDAPgrp))
                             {
                                 green();
                                 txtInfo.Text = LDAPgrp + " Created.\r\n";
@@ -1468,10 +1467,10 @@ namespace SoftwareUpdateTool
 
                 try
                 {
-                    string domainAndUsername = (txtDomain.Text.Split(new Char[] { '.' }))[0];
+                    string domainName = txtDomain.Text.Split(new Char[] { '.' })[0];
                     string un = txtUser.Text;
                     string pw = txtPassword.Text;
-                    DirectoryEntry entry = new DirectoryEntry("LDAP://" + ouPath, domainAndUsername + "\\" + un, pw, AuthenticationTypes.Secure | AuthenticationTypes.Signing | AuthenticationTypes.Sealing);
+                    DirectoryEntry entry = new DirectoryEntry("LDAP://" + ouPath, domainName + "\\" + un, pw, AuthenticationTypes.Secure | AuthenticationTypes.Signing | AuthenticationTypes.Sealing);
 
                     DirectoryEntry obDirEntry = entry.Children.Add("CN=" + name, "group");
                     obDirEntry.Properties["sAmAccountName"].Value = name;
@@ -1495,7 +1494,7 @@ namespace SoftwareUpdateTool
                 catch (Exception Ex)
                 {
                     warning();
-                    txtInfo.Text = Ex.Message.ToString();
+                    txtInfo.Text = Ex.Message;
                     return false;
                 }
             }
@@ -1580,7 +1579,7 @@ namespace SoftwareUpdateTool
 
                     string[] arrEntry = line.Split(new Char[] { '-' }); //eg, DA-SCCM PRD-01-1734-1754: arrEntry[0]DA arrEntry[1]SCCM PRD arrEntry[2]01 arrEntry[3]1734 arrEntry[4]1754
 
-                    string strWeek = arrEntry[2];// "01", "02",...
+                    string strDay = arrEntry[2];// "01", "02",...
                     string ST = "";
                     string ET = "";
                     
@@ -1610,18 +1609,18 @@ namespace SoftwareUpdateTool
                     }
                     todayColNames = line;
 
-                    if (strWeek == preDay.ToString())
+                    if (strDay == preDay.ToString())
                     {
                         daysAddedToDefaultMonday--;
                     }
 
-                    int tempToday = Convert.ToInt32(strWeek);
-                    tempToday -= 1; //Adding this for better control with humanised week ints. Changing strWeek int to humanised starting with Monday making things easier. It's bascially 1-indexed
+                    int tempToday = Convert.ToInt32(strDay);
+                    tempToday -= 1; //Adding this for better control with humanised week ints. Changing strDay int to humanised starting with Monday making things easier. It's bascially 1-indexed
                     daysAddedToDefaultMonday = tempToday + 1; //Holds the new value for days that will be added to patch sunday
 
                     if (tempToday > 6) { tempToday -= 7; } //Conditioning for 00 hour stuff.
 
-                    whatDay = ((DayOfWeek)tempToday).ToString(); // eg, if 06:00 A monday morning, strWeek will be 01.* regardless of whether it is monday. Shift is needed
+                    whatDay = ((DayOfWeek)tempToday).ToString(); // eg, if 06:00 A monday morning, strDay will be 01.* regardless of whether it is monday. Shift is needed
                     
                     if (ET == "1")
                     {
@@ -1678,7 +1677,7 @@ namespace SoftwareUpdateTool
                     {
                         progressBar1.Value++;
                     });
-                    preDay = Convert.ToInt32(strWeek);
+                    preDay = Convert.ToInt32(strDay);
                 daysAddedToDefaultMonday++;
             }
         }
@@ -1848,9 +1847,9 @@ namespace SoftwareUpdateTool
         {
             for (int i = 0; i < dataGridView1.Rows.Count; i++)
             {
-                string computer = dataGridView1.Rows[i].Cells[1].Value.ToString();//"ST-DA-1824-1828";
+                string ADGrp = dataGridView1.Rows[i].Cells[1].Value.ToString();//"ST-DA-1824-1828";
                 string SUG = dataGridView1.Rows[i].Cells[2].Value.ToString();//'2016-12-08_Server_Server WK1_Servers'
-                string AssignmentName = getAssignmentName(SUG, computer);
+                string AssignmentName = getAssignmentName(SUG, ADGrp);
 
                 string StartTime = getTime(AssignmentName, true, false);
                 string AvailableTime = getTime(AssignmentName, false, false);
@@ -1859,8 +1858,7 @@ namespace SoftwareUpdateTool
                 dataGridView1.Rows[i].Cells[3].Value = at;
                 dataGridView1.Rows[i].Cells[4].Value = st;
 
-                int temp = i + 1;
-                lblCount.Text = temp.ToString();
+                lblCount.Text = (i + 1).ToString();
             }
         }
 
@@ -2016,7 +2014,7 @@ namespace SoftwareUpdateTool
 
         }
 
-        public string CreateDailyRecurringScheduleToken(WqlConnectionManager connection,
+        public string CreateNonRecurringScheduleToken(WqlConnectionManager connection,
                                                     int hourDuration,
                                                     int daySpan,
                                                     string startTime,
@@ -2110,9 +2108,9 @@ namespace SoftwareUpdateTool
 
             DateTime dtStart = new DateTime(thisYear, thisMonth, 12);
 
-            DateTime dtFirstMonday = dtStart.AddDays(2 - (int)dtStart.DayOfWeek + 5);
+            DateTime dtPatchSunday = dtStart.AddDays(2 - (int)dtStart.DayOfWeek + 5);
 
-            MessageBox.Show(dtFirstMonday.Day.ToString());
+            MessageBox.Show(dtPatchSunday.Day.ToString());
 
         }
 
